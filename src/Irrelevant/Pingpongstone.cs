@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Irrelevant {
+  /// <summary>
+  /// Holds no members.
+  /// </summary>
+  public class Pingpongstone {
+  }
+}

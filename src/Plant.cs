@@ -1,0 +1,98 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Plant that loops an idle animation, plays one-off animations on request and sets its glow from
+/// the transition alpha.
+/// </summary>
+public class Plant : MonoBehaviour, TransitionObserver {
+	public string idleName;
+
+	public float glowIntensity;
+
+	bool waiting = false;
+	bool transition = false;
+
+	void Start () {
+		GameController.instance.addTransitionObserver( this );
+		
+		// The idle clip must exist under idleName, since Start indexes it unchecked.
+		animation[idleName].wrapMode = WrapMode.Loop;
+		UpdateIntensity();
+	}
+
+	public void OnDestroy () {
+		GameController controller = GameController.instance;
+		if(controller != null) {
+			controller.removeTransitionObserver( this );
+		}
+	}
+
+	public void TriggerAnimation ( string aniName ) {
+		StartCoroutine( PlayAnimationRoutine( aniName ) );
+	}
+	
+	IEnumerator PlayAnimationRoutine ( string aniName ) {
+
+		animation.CrossFade( aniName );
+
+		// Waits until the clip reaches its end before fading back to idle.
+		yield return StartCoroutine( Ixlerix.Animations.WaitForAnimationRatio( animation, aniName, 1.0f ) );
+
+		// we need to crossfade back to the attach idle as some plants may be carried and are played back in reverse in the inventory
+		// also: simpler to setup
+
+		animation.CrossFade(  idleName, 1.0f );
+	}
+
+	public bool CanBeClicked () {
+		// waiting is never set to true here, so clicks are always allowed.
+		return !waiting;
+	}
+
+	public void StartTransitionToPast () {
+		transition = true;
+		StartCoroutine( TimeTransition() );
+	}
+	
+	public void StartTransitionToFuture () {
+		transition = true;
+		StartCoroutine( TimeTransition() );
+	}
+	
+	public void StartPast () {
+		transition = false;
+	}
+	
+	public void StartFuture () {
+		transition = false;
+	}	
+
+	/// <summary>
+	/// Glow is applied once at the start of each transition, not every frame.
+	/// </summary>
+	IEnumerator TimeTransition () {
+		bool flowerAttached = GetComponentInChildren<FlowerPlant>() != null ? true : false;
+
+		UpdateIntensity();
+
+		// With a flower attached, the routine idles until StartPast or StartFuture clears
+		// transition.
+		while(transition && flowerAttached ) {			
+			yield return new WaitForEndOfFrame();
+		}
+	}
+
+	void UpdateIntensity () {
+		float localValue = glowIntensity * GameController.instance.GetTransitionAlpha();
+		// IF plant has multiple materials with a textured glow this may need tweaking
+		foreach( Renderer renderer in GetComponentsInChildren<Renderer>() ) {
+			// Stops at the first renderer without the property, so any later renderers keep their
+			// old glow.
+			if( ! renderer.material.HasProperty( "_GlowIntensity" ) ) {
+				return;
+			}
+			renderer.material.SetFloat( "_GlowIntensity", localValue );
+		}
+	}
+}

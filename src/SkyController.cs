@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the sky object centred on the main camera every frame.
+/// </summary>
+public class SkyController : MonoBehaviour {
+
+  public void Update() {
+    Vector3 camPos = Camera.main.transform.position;
+    transform.position = camPos;
+  }
+}
