@@ -86,19 +86,21 @@ public class JobTests {
 	[Fact]
 	public void TimeShiftRunsTheAlphaAndTellsTheObservers () {
 		Scene.New();
-		GameController game = Scene.Game(1);
+		GameController game = Scene.Level();
 		Recorder recorder = new Recorder();
 		game.addTransitionObserver(recorder);
 		Engine.Frame();
-		game.DoTransition();
+		Vector3 player = game.Player.transform.position + new Vector3(0, 0.5f, 0);
+		Scene.ClickAt(player);
+		Assert.False(game.GetPlayerControl().walking);
 		Engine.Run(0.5f);
 		Assert.True(game.IsInTransition());
 		Assert.InRange(game.GetTransitionAlpha(), 0.45f, 0.55f);
-		game.DoTransition();
+		Scene.ClickAt(player);
 		Engine.Run(0.6f);
 		Assert.True(game.timeIsPast);
 		Assert.Equal(0, game.GetTransitionAlpha());
-		game.DoTransition();
+		Scene.ClickAt(player);
 		Engine.Run(0.5f);
 		Assert.InRange(game.GetTransitionAlpha(), 0.45f, 0.55f);
 		Engine.Run(0.6f);

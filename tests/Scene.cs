@@ -54,6 +54,33 @@ public static class Scene {
 		return m;
 	}
 
+	/// <summary>Clicks the screen point where the main camera sees this world point.</summary>
+	public static void ClickAt (Vector3 world, int button = 0) {
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		Engine.Click(p.x, p.y, button);
+	}
+
+	/// <summary>A level: its controller and player (see Game), a camera above, a 20 x 20 ground with
+	/// its pathfinding grid, and the player's model with its clips.</summary>
+	public static GameController Level () {
+		GameController game = Game();
+		Camera cam = Add<Camera>("Main Camera");
+		cam.transform.position = new Vector3(0, 12, -8);
+		cam.transform.LookAt(Vector3.zero, Vector3.up);
+		BoxCollider ground = Add<BoxCollider>("Ground");
+		ground.center = new Vector3(0, -0.5f, 0);
+		ground.size = new Vector3(40, 1, 40);
+		Astar.AstarPath astar = Add<Astar.AstarPath>("A*");
+		astar.grids = new[] { new AstarClasses.Grid { width = 20, depth = 20, offset = new Vector3(-10, 0, -10) } };
+		SphereCollider body = game.Player.AddComponent<SphereCollider>();
+		body.isTrigger = true;
+		body.center = new Vector3(0, 0.5f, 0);
+		Animation model = Object("Model", game.Player.transform).AddComponent<Animation>();
+		foreach (string clip in new[] { "idle1", "walk", "touch", "use", "flying" }) Clip(model, clip, 1);
+		model.gameObject.AddComponent<PlayerAnimationSetup>();
+		return game;
+	}
+
 	/// <summary>A game controller with its player (PlayerControl and an item attach point).</summary>
 	public static GameController Game (float transitionDuration = 1) {
 		GameController game = Add<GameController>("GameController");
