@@ -112,7 +112,7 @@ namespace UnityEngine {
             frame++;
             endOfFrame = false;
             foreach (MonoBehaviour b in Behaviours())
-                if (!b.started) { b.started = true; Send(b, "Start"); }
+                if (!b.started && b.enabled && b.gameObject.active) { b.started = true; Send(b, "Start"); }
             Broadcast("FixedUpdate");
             Broadcast("Update");
             Resume(false);
