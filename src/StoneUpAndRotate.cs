@@ -34,4 +34,9 @@ public class StoneUpAndRotate : FunnyStone {
 	void Update () {
 	
 	}
+
+	public override void Touch () {
+		base.Touch();
+		animation.Play("anim");
+	}
 }
