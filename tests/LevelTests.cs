@@ -151,6 +151,7 @@ public class LevelTests {
 		Assert.True(past.isPlaying);
 		game.DoTransition();
 		Engine.Run(5.1f);
+		Assert.DoesNotContain(Debug.messages, m => m.StartsWith("Error"));
 		int plays = 0;
 		for (int i = 0; i < 300; i++) {
 			Engine.Frame();
