@@ -9,10 +9,6 @@ public class Stone : Item {
 
 	public AudioRandomizer auPickup;
 
-	public override void Start () {
-		base.Start();
-	}
-
 	public virtual void OnDestroy () {
 	}
 

@@ -66,7 +66,6 @@ namespace UnityEngine {
             s.enabled = true;
             return true;
         }
-        public bool Play() { return Play(defaultClip.name); }
         public void CrossFade(string name) { Play(name); }
         public void CrossFade(string name, float fadeLength) { Play(name); }
         /// <summary>Plays the clip once every clip now playing has ended.</summary>
@@ -140,7 +139,6 @@ namespace UnityEngine {
     public struct Particle {
         public Vector3 position, velocity;
         public float size, energy;
-        public Color color;
     }
 
     /// <summary>Emits particles that move by their velocity and die when their energy runs out; emit adds them all the time.</summary>
@@ -160,7 +158,7 @@ namespace UnityEngine {
         public void Emit(int count) {
             for (int i = 0; i < count; i++)
                 alive.Add(new Particle { position = transform.position, energy = Random.Range(minEnergy, maxEnergy),
-                                         size = Random.Range(minSize, maxSize), color = Color.white });
+                                         size = Random.Range(minSize, maxSize) });
         }
 
         internal void Advance(float dt) {

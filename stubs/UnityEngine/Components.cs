@@ -30,10 +30,6 @@ namespace UnityEngine {
         public Shader shader;
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) {
-            shader = source.shader;
-            properties = new Dictionary<string, object>(source.properties);
-        }
         public bool HasProperty(string name) { return properties.ContainsKey(name); }
         public void SetFloat(string name, float value) { properties[name] = value; }
         public float GetFloat(string name) { object v; return properties.TryGetValue(name, out v) ? (float)v : 0; }
@@ -47,14 +43,10 @@ namespace UnityEngine {
     }
 
     public class Renderer : Behaviour {
-        public Material sharedMaterial;
         Material instance;
-        /// <summary>The first read makes this renderer's own copy of the shared material.</summary>
+        /// <summary>This renderer's own material, a blank one until one is set.</summary>
         public Material material {
-            get {
-                if (instance == null) instance = sharedMaterial == null ? new Material((Shader)null) : new Material(sharedMaterial);
-                return instance;
-            }
+            get { if (instance == null) instance = new Material((Shader)null); return instance; }
             set { instance = value; }
         }
     }
@@ -103,7 +95,6 @@ namespace UnityEngine {
 
     public class Light : Behaviour {
         public float intensity = 1;
-        public Color color = Color.white;
     }
 
     public class AudioClip : Object {

@@ -31,11 +31,10 @@ namespace UnityEngine {
     }
 
     public static class Input {
-        internal static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
+        internal static bool[] held = new bool[3], down = new bool[3];
         public static Vector3 mousePosition { get; set; }
         public static bool GetMouseButton(int button) { return held[button]; }
         public static bool GetMouseButtonDown(int button) { return down[button]; }
-        public static bool GetMouseButtonUp(int button) { return up[button]; }
     }
 
     public static class Screen {
@@ -104,7 +103,6 @@ namespace UnityEngine {
             Input.down[button] = Input.held[button] = true;
             Frame();
             Input.held[button] = false;
-            Input.up[button] = true;
             Frame();
         }
 
@@ -137,7 +135,7 @@ namespace UnityEngine {
                 Application.loadedLevelName = levelToLoad;
                 levelToLoad = null;
             }
-            for (int i = 0; i < 3; i++) Input.down[i] = Input.up[i] = false;
+            for (int i = 0; i < 3; i++) Input.down[i] = false;
             Time.time += Time.deltaTime;
         }
 
