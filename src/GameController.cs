@@ -25,8 +25,10 @@ public class GameController : MonoBehaviour, TransitionObserver {
 
 	private List<TransitionObserver> transitionObservers = new List<TransitionObserver>();
 	private List<object> playerControlLocks = new List<object>();
+	private bool started = false;
 
 	void Start () {
+		started = true;
 		foreach (TransitionObserver observer in transitionObservers.ToArray())
 			observer.StartFuture();
 	}
@@ -58,8 +60,13 @@ public class GameController : MonoBehaviour, TransitionObserver {
 		}
 	}
 
+	/// <summary>
+	/// One added after Start hears at once the settled time it is in; during a transition, nothing.
+	/// </summary>
 	public void addTransitionObserver (TransitionObserver obs) {
 		transitionObservers.Add(obs);
+		if (started && timeIsFuture) obs.StartFuture();
+		if (started && timeIsPast) obs.StartPast();
 	}
 
 	public void removeTransitionObserver (TransitionObserver obs) {

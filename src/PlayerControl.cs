@@ -2,9 +2,10 @@ using UnityEngine;
 using Ixlerix;
 
 /// <summary>
-/// On the player: walks to a clicked point of the ground or to a clicked interactible and acts on
-/// it there, holds one item at playerItemAttachPoint, and starts the time shift when the player
-/// itself is clicked. Clicks count only while the player is in control.
+/// On the player: walks to a clicked point of the ground or to a walkable point by a clicked
+/// interactible and acts on it there, holds one item at playerItemAttachPoint, and starts the time
+/// shift when the player itself is clicked. Clicks count, and a walk goes on, only while the player
+/// is in control.
 /// </summary>
 public class PlayerControl : MonoBehaviour {
 
@@ -32,9 +33,11 @@ public class PlayerControl : MonoBehaviour {
 	}
 
 	void Update () {
+		if(!GameController.instance.playerInControl) return;
+
 		if(walking) Walk();
 
-		if(!GameController.instance.playerInControl || !Input.GetMouseButtonDown(0)) return;
+		if(!Input.GetMouseButtonDown(0)) return;
 
 		RaycastHit hit;
 		if(!Physics.Raycast( Camera.main.ScreenPointToRay( Input.mousePosition ), out hit )) return;
@@ -47,7 +50,7 @@ public class PlayerControl : MonoBehaviour {
 		for(Transform t = hit.transform; t != null; t = t.parent) {
 			Interactible clicked = t.GetComponent<Interactible>();
 			if(clicked != null) {
-				WalkTo( clicked.interactionLocation != null ? clicked.interactionLocation.position : clicked.transform.position, clicked );
+				WalkTo( Pathfinding.FindWalkablePosition( clicked.interactionLocation != null ? clicked.interactionLocation.position : clicked.transform.position ), clicked );
 				return;
 			}
 		}

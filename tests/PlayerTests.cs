@@ -80,6 +80,29 @@ public class PlayerTests {
 		Assert.False(player.walking);
 		Scene.ClickAt(new Vector3(0, 0, 30));
 		Assert.False(player.walking);
+
+		Scene.ClickAt(new Vector3(3, 0, 0));
+		game.LockPlayerControl("test");
+		Engine.Run(2);
+		Assert.True(player.walking && player.transform.position.x < 0.1f);
+		game.UnlockPlayerControl("test");
+		Engine.Run(2);
+		Assert.Equal(new Vector3(3, 0, 0), player.transform.position);
+	}
+
+	[Fact]
+	public void StoneCoveringItsNodeIsPickedUpFromBesideIt () {
+		Scene.New();
+		GameController game = Scene.Level();
+		Stone stone = Stone("Stone", new Vector3(2.5f, 0, 2.5f));
+		Engine.Frame();
+		PlayerControl player = game.GetPlayerControl();
+		Scene.ClickAt(stone.transform.position + new Vector3(0, 0.5f, 0));
+		Engine.Run(4);
+		Assert.Same(stone, player.GetItem());
+		Scene.ClickAt(new Vector3(-3, 0, 0));
+		Engine.Run(4);
+		Assert.Equal(new Vector3(-3, 0, 0), player.transform.position);
 	}
 
 	[Fact]
@@ -102,9 +125,9 @@ public class PlayerTests {
 	[Fact]
 	public void PickupRefusedByCanPickupLeavesTheItem () {
 		Scene.New();
+		GameController game = Scene.Level();
 		FlowerPlant flower = Scene.Object("Flower", null, new Vector3(2, 0, 2)).AddComponent<FlowerPlant>();
 		flower.gameObject.AddComponent<SphereCollider>();
-		GameController game = Scene.Level();
 		Engine.Frame();
 		Scene.ClickAt(flower.transform.position);
 		Engine.Run(3);

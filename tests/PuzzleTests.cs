@@ -98,6 +98,7 @@ public class PuzzleTests {
 		stone.spawnStone = Scene.Add<Stone>("Crystal");
 		Scene.Clip(stone.gameObject.AddComponent<Animation>(), "transition", 1);
 		Engine.Frame();
+		Assert.False(stone.gameObject.active);
 		game.DoTransition();
 		Engine.Run(1.1f);
 		game.DoTransition();
@@ -112,6 +113,7 @@ public class FireflyStoneTests {
 	[Fact]
 	public void FlowerTurnsTheStoneGreenAndTheSwarmFollows () {
 		Scene.New();
+		GameController game = Scene.Game();
 		Plant plant = Scene.Add<Plant>("Plant");
 		plant.idleName = "idle";
 		Animation plantClips = plant.gameObject.AddComponent<Animation>();
@@ -121,7 +123,6 @@ public class FireflyStoneTests {
 		flower.gameObject.AddComponent<SphereCollider>();
 		flower.plant = plant;
 		flower.animationName = "pick";
-		GameController game = Scene.Game();
 		GlowRocks green = Scene.Add<GlowRocks>("Green");
 		Material glow = Scene.Material(green.gameObject.AddComponent<MeshRenderer>(), "_GlowIntensity");
 		green.gameObject.active = false;
