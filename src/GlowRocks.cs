@@ -47,6 +47,11 @@ public class GlowRocks : Stone, TransitionObserver {
 		renderer.material.SetFloat( "_GlowIntensity", 10 );
 	}
 
+	public override void Drop () {
+		ColliderEnable();
+		carried = false;
+	}
+
 	public void StartTransitionToPast () {
 	}
 

@@ -62,14 +62,16 @@ public class Plant : MonoBehaviour, TransitionObserver {
 	
 	public void StartPast () {
 		transition = false;
+		UpdateIntensity();
 	}
 	
 	public void StartFuture () {
 		transition = false;
+		UpdateIntensity();
 	}	
 
 	/// <summary>
-	/// Glow is applied once at the start of each transition, not every frame.
+	/// Glow is applied at the start of each transition and again on arrival, not every frame.
 	/// </summary>
 	IEnumerator TimeTransition () {
 		bool flowerAttached = GetComponentInChildren<FlowerPlant>() != null ? true : false;

@@ -7,8 +7,7 @@ public class StoneUpAndRotate : FunnyStone {
 	// Use this for initialization
 	void Start () {
     float y = gameObject.transform.position.y;
-    // Reads a quaternion component, not an angle in degrees.
-    float z = gameObject.transform.rotation.z;
+    float z = gameObject.transform.rotation.eulerAngles.z;
 
     // Rises 2 units at 1 second and returns at 2 seconds.
     AnimationCurve y_pos = new AnimationCurve (
@@ -17,16 +16,21 @@ public class StoneUpAndRotate : FunnyStone {
       new Keyframe(2f, y)
     );
 
-    // Keys the quaternion z component, not an angle.
     AnimationCurve z_rot = new AnimationCurve (
-      new Keyframe(0.2f, z),
-      new Keyframe(1f, z + 180),
-      new Keyframe(1.8f, z + 360)
+      new Keyframe(0.2f, Quaternion.Euler(0, 0, z).z),
+      new Keyframe(1f, Quaternion.Euler(0, 0, z + 180).z),
+      new Keyframe(1.8f, Quaternion.Euler(0, 0, z + 360).z)
+    );
+    AnimationCurve w_rot = new AnimationCurve (
+      new Keyframe(0.2f, Quaternion.Euler(0, 0, z).w),
+      new Keyframe(1f, Quaternion.Euler(0, 0, z + 180).w),
+      new Keyframe(1.8f, Quaternion.Euler(0, 0, z + 360).w)
     );
 
     AnimationClip transformationClip = new AnimationClip();
     transformationClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", y_pos);
     transformationClip.SetCurve(string.Empty, typeof(Transform), "localRotation.z", z_rot);
+    transformationClip.SetCurve(string.Empty, typeof(Transform), "localRotation.w", w_rot);
     animation.AddClip(transformationClip, "anim");
 	}
 	

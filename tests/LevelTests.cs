@@ -107,6 +107,7 @@ public class LevelTests {
 		Assert.False(futureOnly.gameObject.active || timeSwitch.futureObject.active || pedestal.gameObject.active);
 		Assert.True(timeSwitch.pastObject.active && glow.gameObject.active);
 		Assert.Equal(0, alphaMat.GetFloat("_Alpha"));
+		Assert.Equal(0, plantMat.GetFloat("_GlowIntensity"));
 		Assert.Equal(Vector3.one, leaf.localScale);
 		Assert.Equal(Color.red.r, color.renderer.material.color.r);
 		Assert.Equal(1, glowMat.GetFloat("_Alpha"));
@@ -126,7 +127,7 @@ public class LevelTests {
 		Assert.False(timeSwitch.pastObject.active || glow.gameObject.active);
 		Assert.Equal(Vector3.zero, leaf.localScale);
 		Assert.Equal(3, scale.transform.localScale.x, 3);
-		Assert.Equal(0, plantMat.GetFloat("_GlowIntensity"));
+		Assert.Equal(4, plantMat.GetFloat("_GlowIntensity"));
 	}
 
 	[Fact]

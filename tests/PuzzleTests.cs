@@ -170,5 +170,9 @@ public class FireflyStoneTests {
 		green.Pickup();
 		Engine.Frame();
 		Assert.Equal(10, glow.GetFloat("_GlowIntensity"));
+		green.Drop();
+		game.DoTransition();
+		Engine.Run(0.5f);
+		Assert.Equal(5, glow.GetFloat("_GlowIntensity"), 0);
 	}
 }

@@ -46,6 +46,7 @@ public class TouchTests {
 		Assert.Equal(new Vector3(3, 3, 3), scale.transform.localScale);
 		Engine.Run(0.5f);
 		Assert.Equal(2, lift.transform.position.y, 1);
+		Assert.Equal(-1, lift.transform.up.y, 1);
 		Engine.Run(0.6f);
 		Assert.True(wobbleClips.IsPlaying("wobble_idle"));
 		Assert.True(plant.animation.IsPlaying("idle"));
@@ -53,6 +54,7 @@ public class TouchTests {
 		Assert.Equal(Vector3.one, scale.transform.localScale);
 		Engine.Run(0.5f);
 		Assert.Equal(0, lift.transform.position.y, 1);
+		Assert.Equal(1, lift.transform.up.y, 1);
 	}
 
 	[Fact]

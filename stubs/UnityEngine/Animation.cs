@@ -132,7 +132,9 @@ namespace UnityEngine {
             }
             transform.localPosition = p;
             transform.localScale = sc;
-            transform.localRotation = r;
+            // The rotation is applied normalised, as the engine does.
+            float n = Mathf.Sqrt(r.x * r.x + r.y * r.y + r.z * r.z + r.w * r.w);
+            transform.localRotation = new Quaternion(r.x / n, r.y / n, r.z / n, r.w / n);
         }
     }
 
