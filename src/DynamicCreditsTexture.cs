@@ -29,6 +29,7 @@ public class DynamicCreditsTexture : MonoBehaviour, TransitionObserver {
 	}
 
 	void Update () {
+		if(CreditsController.instance == null) return;
 		// Transition alpha is inverted so blend factor 1 shows the future texture slot at alpha 0
 		// and the past slot at alpha 1.
 		float blendFactor = 1f - CreditsController.instance.GetTransitionAlpha();

@@ -23,7 +23,8 @@ public class IxlerixData : MonoBehaviour {
 				me = new GameObject(gameObjectName);
 				DontDestroyOnLoad(me);
 			}
-			instance = me.AddComponent<IxlerixData>();
+			instance = me.GetComponent<IxlerixData>();
+			if(instance == null) instance = me.AddComponent<IxlerixData>();
 		}
 		return instance;
 	}

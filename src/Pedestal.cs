@@ -112,8 +112,7 @@ public class Pedestal : Interactible, TransitionObserver {
 		stone.gameObject.transform.parent = pedestalAttachementPoint;
 		stone.gameObject.transform.localPosition = new Vector3(0,0,0);
 
-		// An all-zero quaternion is used as the local rotation here.
-		stone.transform.localRotation = new Quaternion(0,0,0,0);
+		stone.transform.localRotation = Quaternion.identity;
 
 		stone.ColliderDisable();
 		

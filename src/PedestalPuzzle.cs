@@ -12,8 +12,9 @@ public class PedestalPuzzle : MonoBehaviour {
 
 	public AudioRandomizer auPuzzleComplete;
 
-	private void Start () {
-		// Pedestals are gathered once in Start; pedestals added later are ignored.
+	private void Awake () {
+		// Pedestals are gathered once in Awake, before any pedestal's Start attaches its first
+		// stone; pedestals added later are ignored.
 		pedestals = GetComponentsInChildren<Pedestal>();
 
 		if( endLevelThree == null ) {

@@ -89,10 +89,9 @@ public class Plant : MonoBehaviour, TransitionObserver {
 		float localValue = glowIntensity * GameController.instance.GetTransitionAlpha();
 		// IF plant has multiple materials with a textured glow this may need tweaking
 		foreach( Renderer renderer in GetComponentsInChildren<Renderer>() ) {
-			// Stops at the first renderer without the property, so any later renderers keep their
-			// old glow.
+			// A renderer without the property is skipped.
 			if( ! renderer.material.HasProperty( "_GlowIntensity" ) ) {
-				return;
+				continue;
 			}
 			renderer.material.SetFloat( "_GlowIntensity", localValue );
 		}

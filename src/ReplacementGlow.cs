@@ -25,7 +25,7 @@ public class ReplacementGlow : MonoBehaviour
     {
 
         // renderTextureGlow must stay alive from OnPreCull until OnRenderImage in the same frame,
-        // so it is released only at the start of the next OnPreCull.
+        // so it is released at the start of the next OnPreCull, or at destroy.
         if (renderTextureGlow != null)
         {
             //currently render textures are not allowed to resize, so do it manualy.
@@ -45,7 +45,7 @@ public class ReplacementGlow : MonoBehaviour
         Camera effectCamera = GetEffectCamera();
         effectCamera.CopyFrom(camera);
         effectCamera.backgroundColor = new Color(0, 0, 0, 0);
-        effectCamera.clearFlags = CameraClearFlags.Skybox;
+        effectCamera.clearFlags = CameraClearFlags.SolidColor;
 
         //make it render replacement for bloom
         Shader.SetGlobalFloat("_ReplacementGlowExtraGlow", extraGlow);
@@ -120,5 +120,13 @@ public class ReplacementGlow : MonoBehaviour
         }
 
         return effectCamera;
+    }
+
+    public void OnDestroy()
+    {
+        if (effectCamera != null) Destroy(effectCamera.gameObject);
+        if (materialComposite != null) Destroy(materialComposite);
+        if (materialBlur != null) Destroy(materialBlur);
+        if (renderTextureGlow != null) RenderTexture.ReleaseTemporary(renderTextureGlow);
     }
 }

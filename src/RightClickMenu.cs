@@ -114,6 +114,7 @@ public class RightClickMenu : MonoBehaviour {
 
             yield return new WaitForEndOfFrame();
         }
+        alpha = 1;
     }
 
     IEnumerator FadeBackground()
@@ -141,6 +142,7 @@ public class RightClickMenu : MonoBehaviour {
                 currentTime += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
+            backgroundAlpha = 1;
         }
     }
 

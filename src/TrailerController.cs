@@ -75,12 +75,14 @@ public class TrailerController : MonoBehaviour {
 	IEnumerator Trailer(float trailerLength)
 	{
 		yield return new WaitForSeconds(trailerLength);
+		if(skip) yield break;
 		skip = true;
 		StartCoroutine(FadeGuiIn());
 	}
 	
 	void OnMouseDown()
 	{
+		if(skip) return;
 		print ("////////////////////////////////////////////////////");
 		skip = true;
 		StartCoroutine(FadeGuiIn());

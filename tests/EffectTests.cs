@@ -24,6 +24,7 @@ public class EffectTests {
 		Engine.Frame();
 		Camera effect = GameObject.Find("Effect Camera").camera;
 		Assert.False(effect.enabled);
+		Assert.Equal(CameraClearFlags.SolidColor, effect.clearFlags);
 		Assert.Equal(512, effect.targetTexture.width);
 		Assert.Same(glow.shaderReplacement, effect.replacementShader);
 		Assert.Equal(5, Graphics.blits.Count);

@@ -113,14 +113,6 @@ public class JobTests {
 	public void PedestalPuzzleEndsTheLevelWhenEveryStoneFits () {
 		Scene.New();
 		GameController game = Scene.Game();
-		PedestalPuzzle puzzle = Scene.Add<PedestalPuzzle>("Puzzle");
-		GameObject fader = Scene.Object("Fader");
-		fader.AddComponent<GUITexture>();
-		puzzle.endLevelThree = fader.AddComponent<EndLevelThree>();
-		puzzle.endLevelThree.cameraFade = fader.AddComponent<CameraFade>();
-		puzzle.auPuzzleComplete = fader.AddComponent<AudioRandomizer>();
-		puzzle.auPuzzleComplete.cycleAutomaticly = false;
-		puzzle.auPuzzleComplete.sources = new[] { Scene.Sound(fader) };
 		Stone red = Scene.Add<Stone>("RedStone");
 		red.gameObject.AddComponent<BoxCollider>();
 		red.pedestalColor = PedestalPuzzle.PedestalColor.Red;
@@ -128,13 +120,26 @@ public class JobTests {
 		blue.pedestalColor = PedestalPuzzle.PedestalColor.Blue;
 		Pedestal[] pedestals = new Pedestal[2];
 		for (int i = 0; i < 2; i++) {
-			pedestals[i] = Scene.Add<Pedestal>("Pedestal" + i, puzzle.transform);
+			pedestals[i] = Scene.Add<Pedestal>("Pedestal" + i);
 			pedestals[i].pedastalColor = i == 0 ? PedestalPuzzle.PedestalColor.Red : PedestalPuzzle.PedestalColor.Blue;
 			pedestals[i].pedestalAttachementPoint = Scene.Object("Attach", pedestals[i].transform).transform;
 		}
 		pedestals[1].stoneInitial = red;
+		// Made after its pedestals, the puzzle starts after the one that attaches its first stone.
+		GameObject board = Scene.Object("Puzzle");
+		foreach (Pedestal pedestal in pedestals) pedestal.transform.parent = board.transform;
+		PedestalPuzzle puzzle = board.AddComponent<PedestalPuzzle>();
+		GameObject fader = Scene.Object("Fader");
+		fader.AddComponent<GUITexture>();
+		puzzle.endLevelThree = fader.AddComponent<EndLevelThree>();
+		puzzle.endLevelThree.cameraFade = fader.AddComponent<CameraFade>();
+		puzzle.auPuzzleComplete = fader.AddComponent<AudioRandomizer>();
+		puzzle.auPuzzleComplete.cycleAutomaticly = false;
+		puzzle.auPuzzleComplete.sources = new[] { Scene.Sound(fader) };
 		Engine.Frame();
 		Assert.Same(red, pedestals[1].GetCurrentStone());
+		Assert.Contains("Pedestal1 has INCORRECT stone", Debug.messages);
+		Assert.Equal(Quaternion.identity, red.transform.localRotation);
 		Assert.False(red.collider.enabled);
 
 		Assert.False(pedestals[0].CanBeTouched());

@@ -256,7 +256,7 @@ namespace UnityEngine {
                     foreach (Component c in go.components) c.destroyed = true;
                     objects.Remove(go);
                     if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-                } else {
+                } else if (o is Component) {
                     Component c = (Component)o;
                     if (c is MonoBehaviour) Send((MonoBehaviour)c, "OnDestroy");
                     c.gameObject.components.Remove(c);
