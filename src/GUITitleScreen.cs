@@ -204,14 +204,14 @@ public class GUITitleScreen : MonoBehaviour {
 		// and the local flag are both updated.
 		if(GUI.Button(new Rect(0,0,defaultScreenWidth/2, defaultScreenHeight),transparentButtonOverlay))
 		{
-			data.getLanguage = IxlerixData.Language.danish;
+			data.currentLanguage = IxlerixData.Language.danish;
 			danish = true;
 			audio.Play();
 			StartCoroutine(FadeGui(MainMenu));
 		}
 		if(GUI.Button(new Rect(defaultScreenWidth/2,0,defaultScreenWidth/2, defaultScreenHeight),transparentButtonOverlay))
 		{
-			data.getLanguage = IxlerixData.Language.english;
+			data.currentLanguage = IxlerixData.Language.english;
 			danish = false;
 			audio.Play();
 			StartCoroutine(FadeGui(MainMenu));

@@ -29,7 +29,7 @@ public class IxlerixData : MonoBehaviour {
 		return instance;
 	}
 
-	public Language getLanguage {
+	public Language currentLanguage {
 		get {
 			return language;
 		}

@@ -64,7 +64,7 @@ public class RightClickMenu : MonoBehaviour {
         {
             AudioListener.volume = 0;
         }
-		danish = IxlerixData.GetInstance().getLanguage == IxlerixData.Language.danish;
+		danish = IxlerixData.GetInstance().currentLanguage == IxlerixData.Language.danish;
     }
 
     // Update is called once per frame

@@ -69,7 +69,7 @@ public class TrailerController : MonoBehaviour {
 		else
 			AudioListener.volume = 0;
 		// The language comes from IxlerixData, as set by the title screen's language picker.
-		danish = IxlerixData.GetInstance().getLanguage == IxlerixData.Language.danish;
+		danish = IxlerixData.GetInstance().currentLanguage == IxlerixData.Language.danish;
 	}
 	
 	IEnumerator Trailer(float trailerLength)

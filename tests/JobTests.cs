@@ -39,13 +39,13 @@ public class JobTests {
 		TitleScreen();
 		Engine.Click(200, 300);
 		Engine.Run(1);
-		Assert.Equal(IxlerixData.Language.danish, IxlerixData.GetInstance().getLanguage);
+		Assert.Equal(IxlerixData.Language.danish, IxlerixData.GetInstance().currentLanguage);
 		Assert.Contains("spil ixlerix", Scene.Buttons());
 
 		GUITitleScreen title = TitleScreen();
 		Engine.Click(800, 300);
 		Engine.Run(1);
-		Assert.Equal(IxlerixData.Language.english, IxlerixData.GetInstance().getLanguage);
+		Assert.Equal(IxlerixData.Language.english, IxlerixData.GetInstance().currentLanguage);
 		Assert.Equal(new[] { "play ixlerix", "sound off", "credits", "full screen", "exit game" }, Scene.Buttons());
 		Scene.Press("sound off");
 		Assert.False(IxlerixData.GetInstance().sound);

@@ -48,7 +48,7 @@ public class MenuTests {
 	public void SettingsLastThroughALevelLoad () {
 		Scene.New();
 		IxlerixData data = IxlerixData.GetInstance();
-		data.getLanguage = IxlerixData.Language.english;
+		data.currentLanguage = IxlerixData.Language.english;
 		data.sound = false;
 		Application.LoadLevel("Trailer");
 		Engine.Frame();
