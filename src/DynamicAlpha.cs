@@ -12,13 +12,13 @@ public class DynamicAlpha : MonoBehaviour, TransitionObserver {
 	public TimeState normalState = TimeState.Future;
 	
 	public void Start () {
-		List<Material> materialss = new List<Material>();
+		List<Material> materialList = new List<Material>();
 		foreach (Renderer component in GetComponentsInChildren<Renderer>()) {
 			// Accessing material creates a per-renderer instance, so changes affect only this
 			// object; materials without _Alpha are skipped.
-			if (component.material.HasProperty("_Alpha")) materialss.Add(component.material);
+			if (component.material.HasProperty("_Alpha")) materialList.Add(component.material);
 		}
-		materials = materialss.ToArray();
+		materials = materialList.ToArray();
 		
 		GameController controller = GameController.instance;
 		controller.addTransitionObserver(this);

@@ -14,17 +14,17 @@ public class DynamicCreditsTexture : MonoBehaviour, TransitionObserver {
 	public float transitionMultiplier = 20.0f;
 
 	void Start() {
-		CreditsController controler = CreditsController.instance;
+		CreditsController controller = CreditsController.instance;
 
-		if(controler != null) {
-			controler.addTransitionObserver(this);
+		if(controller != null) {
+			controller.addTransitionObserver(this);
 		}
 	}
 
 	public void OnDestroy() {
-		CreditsController controler = CreditsController.instance;
-		if(controler != null) {
-			controler.removeTransitionObserver(this);
+		CreditsController controller = CreditsController.instance;
+		if(controller != null) {
+			controller.removeTransitionObserver(this);
 		}
 	}
 

@@ -20,7 +20,7 @@ public class FunnyStone : Interactible {
       // Builds an interaction point one radius out in the chosen direction, parented to the stone
       // so it follows it.
       if (interactionLocation == null) {
-        GameObject interactionLoc = new GameObject("horse");
+        GameObject interactionLoc = new GameObject("InteractionLocation");
         interactionLocation = interactionLoc.transform;
         interactionLocation.position = gameObject.transform.position;
 

@@ -23,7 +23,7 @@ public class ScaleStone : Interactible {
 
       // Unlike the other stone this point is not parented, so it stays put if the stone moves.
       if (interactionLocation == null) {
-        GameObject interactionLoc = new GameObject("horse");
+        GameObject interactionLoc = new GameObject("InteractionLocation");
         interactionLocation = interactionLoc.transform;
         interactionLocation.position = gameObject.transform.position;
 

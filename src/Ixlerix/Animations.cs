@@ -31,8 +31,8 @@ namespace Ixlerix {
 
         public static void ScaleAnimationState(Animation ani, string name, float dur, bool reverse)
         {
-            float factor = ani[name].length;
-            ani[name].speed = (reverse ? -1 : 1) * (factor / dur);
+            float length = ani[name].length;
+            ani[name].speed = (reverse ? -1 : 1) * (length / dur);
             ani[name].normalizedTime = reverse ? 1 : 0;
         }
 
