@@ -43,7 +43,6 @@ public class DynamicBouncyScale : MonoBehaviour, TransitionObserver {
 		
 		List<Transform> transformslist = new List<Transform>();
 		List<Vector3> originalScaleslist = new List<Vector3>();
-		List<float> sizelist = new List<float>();
 		
 		if (scaleRoot) {
 			transformslist.Add (transform);

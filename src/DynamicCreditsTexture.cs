@@ -54,7 +54,7 @@ public class DynamicCreditsTexture : MonoBehaviour, TransitionObserver {
      	
   		// Each transition start consumes one entry, so nameCount must stay below
   		// creditslist.Length or the index throws.
-  		Texture2D croppedTexture = (Texture2D)creditslist[nameCount]; //Setting the texture for a name in the past
+  		Texture2D croppedTexture = creditslist[nameCount]; //Setting the texture for a name in the past
   		Debug.Log(nameCount);
    		if(croppedTexture) {
    			// The past texture goes into the blend slot, and the counter advances only when a
@@ -68,7 +68,7 @@ public class DynamicCreditsTexture : MonoBehaviour, TransitionObserver {
 	public void StartTransitionToFuture() {
  		transToFuture = true;
  	
-  		Texture2D croppedTexture = (Texture2D)creditslist[nameCount]; //Setting the texture for a name in the future.
+  		Texture2D croppedTexture = creditslist[nameCount]; //Setting the texture for a name in the future.
   		Debug.Log(croppedTexture != null);
   		if (croppedTexture) {
   			// The future texture goes into the main slot.

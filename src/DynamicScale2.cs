@@ -21,8 +21,7 @@ public class DynamicScale2 : MonoBehaviour {
       lerpFactor = 1.0f - lerpFactor;
     }
         
-    Vector3 scale = Vector3.Lerp(oriScale, otherScale, lerpFactor);
-    transform.localScale = scale;
+    transform.localScale = Vector3.Lerp(oriScale, otherScale, lerpFactor);
 	}
 
   public enum TimeState { Past, Future };

@@ -40,8 +40,7 @@ public class DynamicTranslation : MonoBehaviour, TransitionObserver {
     }
 
     // E.g. translation (0, 4, 0) at factor 0.25 places it 1 unit above origin.
-    Vector3 targetPosition = origin + translation * lerpFactor;
-    transform.position = targetPosition;
+    transform.position = origin + translation * lerpFactor;
     
   }
 

@@ -25,8 +25,7 @@ public class LightRotation : MonoBehaviour {
 
     // At factor 0.5 and rotationChange (0, 90, 0) the object is turned 45 degrees about Y from its
     // start.
-    Quaternion target = Quaternion.Euler(oriRot.eulerAngles + rotationChange * lerpFactor);
-    transform.localRotation = target;
+    transform.localRotation = Quaternion.Euler(oriRot.eulerAngles + rotationChange * lerpFactor);
 
 	}
 

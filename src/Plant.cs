@@ -74,7 +74,7 @@ public class Plant : MonoBehaviour, TransitionObserver {
 	/// Glow is applied at the start of each transition and again on arrival, not every frame.
 	/// </summary>
 	IEnumerator TimeTransition () {
-		bool flowerAttached = GetComponentInChildren<FlowerPlant>() != null ? true : false;
+		bool flowerAttached = GetComponentInChildren<FlowerPlant>() != null;
 
 		UpdateIntensity();
 

@@ -6,7 +6,6 @@ using UnityEngine;
 public class SkyController : MonoBehaviour {
 
   public void Update() {
-    Vector3 camPos = Camera.main.transform.position;
-    transform.position = camPos;
+    transform.position = Camera.main.transform.position;
   }
 }

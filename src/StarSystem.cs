@@ -30,7 +30,7 @@ public class StarSystem : MonoBehaviour, TransitionObserver {
 
         for (int i = 0; i < p.Length; i++) {
             p[i].position = Random.onUnitSphere * startDistance;
-            p[i].size = minSize + Random.value * (maxSize - minSize); ;
+            p[i].size = minSize + Random.value * (maxSize - minSize);
 
         }
 

@@ -27,14 +27,12 @@ public class TransitionSoundController : MonoBehaviour, TransitionObserver {
 	////////////////////////////////////////////////////////
 	
 	public void StartTransitionToPast () {
-		float dur = GameController.instance.transitionDuration;
-		PlayRandomSource(toPastSources, dur);
+		PlayRandomSource(toPastSources, GameController.instance.transitionDuration);
 	}
 	////////////////////////////////////////////////////////
 	
 	public void StartTransitionToFuture ()	{
-		float dur = GameController.instance.transitionDuration;
-		PlayRandomSource(toFutureSources, dur);
+		PlayRandomSource(toFutureSources, GameController.instance.transitionDuration);
 	}
 	////////////////////////////////////////////////////////
 	

@@ -96,9 +96,7 @@ namespace Ixlerix
         {
             Int3 from = AstarPath.ToLocal(origin);
             Int3 to = AstarPath.ToLocal(dest);
-            // Same value as invalidGridPosition.
-            Int3 invalidPos = new Int3(-1, -1, -1);
-            if (from == invalidPos || to == invalidPos)
+            if (from == invalidGridPosition || to == invalidGridPosition)
             {
                 return false;
             }
