@@ -28,7 +28,7 @@ public class CameraMovement : MonoBehaviour {
 		// In look-at mode positioning stops here and LateUpdate only rotates.
 		if (lookatModeEnabled) return;
 		transform.position = lookAt.position + -lookAt.forward * distance + new Vector3 (0f, height, 0f);
-		transform.LookAt (lookAt, new Vector3 (0f, 1f, 0f));
+		transform.LookAt (lookAt, Vector3.up);
 		
 		// Player at the left screen edge gives t 0 (face leftPosition), right edge gives 1; the
 		// pivot turns and the camera follows next frame.

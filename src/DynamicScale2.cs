@@ -7,7 +7,7 @@ public class DynamicScale2 : MonoBehaviour {
 	protected GameController controller;
   private Vector3 oriScale;
   public TimeState normalState = TimeState.Future;
-  public Vector3 otherScale = new Vector3(1, 1, 1);
+  public Vector3 otherScale = Vector3.one;
 
 	public void Start () {
     oriScale = transform.localScale;

@@ -24,7 +24,7 @@ public class FireflyMovement : MonoBehaviour {
     transform.position = Vector3.zero;
     // The first change fires immediately.
     StartCoroutine(WaitAndChange(0.0f));
-    direction = new Vector3(1, 0, 0);
+    direction = Vector3.right;
   }
 
   void Update() {

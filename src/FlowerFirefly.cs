@@ -27,7 +27,7 @@ public class FlowerFirefly : MonoBehaviour
 		particleEmitter.emit = false;
 		
 		StartCoroutine(WaitAndChange(0.0f));
-		direction = new Vector3(1.0f, 0.0f, 0.0f);
+		direction = Vector3.right;
 	}
 	
 	void Update ()

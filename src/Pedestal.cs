@@ -110,7 +110,7 @@ public class Pedestal : Interactible, TransitionObserver {
 		}
 		
 		stone.gameObject.transform.parent = pedestalAttachementPoint;
-		stone.gameObject.transform.localPosition = new Vector3(0,0,0);
+		stone.gameObject.transform.localPosition = Vector3.zero;
 
 		stone.transform.localRotation = Quaternion.identity;
 

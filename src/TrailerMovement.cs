@@ -18,7 +18,7 @@ public class TrailerMovement : MonoBehaviour {
 	void Update () 
 	{
 		transform.position = lookAt.position + -lookAt.forward * distance + new Vector3 (0f, height, 0f);
-		transform.LookAt (lookAt, new Vector3 (0f, 1f, 0f));
+		transform.LookAt (lookAt, Vector3.up);
 
 		// Screen x over width gives 0 at the left edge and 1 at the right.
 		lookAt.forward = Vector3.Lerp(directionLeft, directionRight, 
